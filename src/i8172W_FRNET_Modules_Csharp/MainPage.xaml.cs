@@ -15,6 +15,47 @@ namespace i8172W_FRNET_Modules_Csharp
             // Add other initializations
             Library_ver_txt.Text = string.Format("{0:X4}", pac8172WNet.pac8172W.LibVersion());
             Library_date_txt.Text = pac8172WNet.pac8172W.LibDate();
+
+            // Each list's order is what the handlers' index arithmetic expects. Nothing is selected.
+            Windows.UI.Xaml.Controls.ComboBox[] P_cbx = { P2057_cbx, P2054_cbx, P2053_cbx, P2024_cbx, P2017_cbx };
+            Windows.UI.Xaml.Controls.ComboBox[] G_cbx = { G2057_cbx, G2054_cbx, G2053_cbx, G2024_cbx, G2017_cbx };
+            Windows.UI.Xaml.Controls.ComboBox[] T_cbx = { T0_2017_cbx, T1_2017_cbx, T2_2017_cbx, T3_2017_cbx, T4_2017_cbx, T5_2017_cbx, T6_2017_cbx, T7_2017_cbx, T8_2017_cbx, T9_2017_cbx, T10_2017_cbx, T11_2017_cbx, T12_2017_cbx, T13_2017_cbx, T14_2017_cbx, T15_2017_cbx };
+            Windows.UI.Xaml.Controls.ComboBox[] AO_cmb = { T0_2024_cmb, T1_2024_cmb, T2_2024_cmb, T3_2024_cmb };
+            string[] AI_type = { "+4 ~ +20 mA", "-10 ~ +10 V", "-5 ~ +5 V", "-1 ~ +1 V", "-500 ~ +500 mV", "-150 ~ +150 mV", "-20 ~ +20 mA", "0 ~ +20 mA" };
+            string[] AO_range = { "0 ~ 20 mA", "4 ~ 20 mA", "0 ~ 10 V", "-10 ~ +10 V", "0 ~ 5 V", "-5 ~ +5 V" };
+            int I = 0, J = 0;
+
+            for (I = 0; I < 8; I++)
+            {
+                slot_cbx.Items.Add(I);
+            }
+            for (I = 0; I < 5; I++)
+            {
+                P_cbx[I].Items.Add(0);
+                P_cbx[I].Items.Add(1);
+                for (J = 0; J < 8; J++)
+                {
+                    G_cbx[I].Items.Add(J);
+                }
+            }
+            for (I = 0; I < 16; I++)
+            {
+                for (J = 0; J < 8; J++)
+                {
+                    T_cbx[I].Items.Add(AI_type[J]);
+                }
+            }
+            for (I = 0; I < 4; I++)
+            {
+                for (J = 0; J < 6; J++)
+                {
+                    AO_cmb[I].Items.Add(AO_range[J]);
+                }
+            }
+            SING_DIFF_2017_cbx.Items.Add("Differential (8 channels)");
+            SING_DIFF_2017_cbx.Items.Add("Single-ended (16 channels)");
+            Bits_2017_cbx.Items.Add(12);
+            Bits_2017_cbx.Items.Add(16);
         }
         
         private void slot_cbx_SelectionChanged(object sender, Windows.UI.Xaml.Controls.SelectionChangedEventArgs e)
