@@ -146,9 +146,14 @@ namespace i8172W_FRNET_Modules_Csharp
 
             // The range code is the type index + 48, so the third entry (index 2) sends 50.
             range = (short)(AO_cmb[ch].SelectedIndex + 48);
-            // float.Parse throws on empty or non-numeric text and follows the current culture's
+            // Empty or non-numeric text writes nothing; the value follows the current culture's
             // decimal separator. The resolution is fixed at 12 bits here.
-            pac8172WNet.pac8172W.WriteAOFloat(slot, P2024_cbx.SelectedIndex, G2024_cbx.SelectedIndex, bit, ch, range, float.Parse(AO_txt[ch].Text), 0);
+            float value;
+            if (!float.TryParse(AO_txt[ch].Text, out value))
+            {
+                return;
+            }
+            pac8172WNet.pac8172W.WriteAOFloat(slot, P2024_cbx.SelectedIndex, G2024_cbx.SelectedIndex, bit, ch, range, value, 0);
         }
 
         private void Read_2053_btn_Click(object sender, Windows.UI.Xaml.RoutedEventArgs e)

@@ -173,7 +173,7 @@ namespace pac8172WNet
             // Each ASCII byte becomes a two-byte UTF-16 unit before decoding. Trailing zero bytes
             // in the buffer are not trimmed, so they show up as '\0' characters in the returned
             // string.
-            return Encoding.Unicode.GetString(Encoding.Convert(Encoding.ASCII, Encoding.Unicode, b), 0, b.Length);
+            return Encoding.Unicode.GetString(Encoding.Convert(Encoding.ASCII, Encoding.Unicode, b));
         }
         public static String Arr2Str(byte[] buffer)
         {
