@@ -9,7 +9,7 @@ namespace pac8172WNet
         /// The native imports stay private here, so callers reach the driver only through the
         /// public static wrappers below.
         /// </summary>
-        private class LANNOTRA
+        private class NativeMethods
         {
             /// <summary>
             /// Every entry point loads from the x64 build of the driver. The hosting process must
@@ -61,7 +61,7 @@ namespace pac8172WNet
 
         public static short LibVersion()
         {
-            return LANNOTRA.pac_i8172W_GetLibVersion();
+            return NativeMethods.pac_i8172W_GetLibVersion();
         }
 
         public static String LibDate()
@@ -69,7 +69,7 @@ namespace pac8172WNet
             // The driver writes the date text into this buffer, and no length is passed with it.
             // The native side must therefore write no more than 32 bytes.
             byte[] b = new byte[32];
-            LANNOTRA.pac_i8172W_GetLibDate(b);
+            NativeMethods.pac_i8172W_GetLibDate(b);
             return AscArr2Str(b);
         }
 
@@ -77,33 +77,33 @@ namespace pac8172WNet
         {
             // The slot is passed to the driver unchanged. The short result is the driver's status
             // code, returned as is without being checked here.
-            short x = LANNOTRA.pac_i8172W_Init((int)slot);
+            short x = NativeMethods.pac_i8172W_Init((int)slot);
             return x;
         }
 
         public static void WriteDOGroup(int iSlot, int iPort, int iGroup, ushort iData)
         {
-            LANNOTRA.pac_i8172W_WriteDOGroup(iSlot, iPort, iGroup, iData);
+            NativeMethods.pac_i8172W_WriteDOGroup(iSlot, iPort, iGroup, iData);
         }
         public static void DIO_WriteDOBit(int iSlot, int iPort, int iGroup, int iChannel, int iStatus)
         {
-            LANNOTRA.pac_i8172W_DIO_WriteDOBit(iSlot, iPort, iGroup, iChannel, iStatus);
+            NativeMethods.pac_i8172W_DIO_WriteDOBit(iSlot, iPort, iGroup, iChannel, iStatus);
         }
         public static void DIO_WriteDOGroup(int iSlot, int iPort, int iGroup, ushort iData)
         {
-            LANNOTRA.pac_i8172W_DIO_WriteDOGroup(iSlot, iPort, iGroup, iData);
+            NativeMethods.pac_i8172W_DIO_WriteDOGroup(iSlot, iPort, iGroup, iData);
         }
         public static void WriteDOBit(int iSlot, int iPort, int iGroup, int iChannel, int iStatus)
         {
-            LANNOTRA.pac_i8172W_WriteDOBit(iSlot, iPort, iGroup, iChannel, iStatus);
+            NativeMethods.pac_i8172W_WriteDOBit(iSlot, iPort, iGroup, iChannel, iStatus);
         }
         public static ushort ReadDIGroup(int iSlot, int iPort, int iGroup)
         {
-            return LANNOTRA.pac_i8172W_ReadDIGroup(iSlot, iPort, iGroup);
+            return NativeMethods.pac_i8172W_ReadDIGroup(iSlot, iPort, iGroup);
         }
         public static ushort ReadDIBit(int iSlot, int iPort, int iGroup, int iChannel)
         {
-            return LANNOTRA.pac_i8172W_ReadDIBit(iSlot, iPort, iGroup, iChannel);
+            return NativeMethods.pac_i8172W_ReadDIBit(iSlot, iPort, iGroup, iChannel);
         }
         /// <summary>
         /// This calls the same native entry point as ReadInputGroupStatus, so the two methods
@@ -111,20 +111,20 @@ namespace pac8172WNet
         /// </summary>
         public static short ReadDIGroupstatus(int iSlot, int iPort, int iGroup)
         {
-            return LANNOTRA.pac_i8172W_ReadInputGroupStatus(iSlot, iPort, iGroup);
+            return NativeMethods.pac_i8172W_ReadInputGroupStatus(iSlot, iPort, iGroup);
         }
         public static short ReadInputGroupStatus(int iSlot, int iPort, int iGroup)
         {
-            return LANNOTRA.pac_i8172W_ReadInputGroupStatus(iSlot, iPort, iGroup);
+            return NativeMethods.pac_i8172W_ReadInputGroupStatus(iSlot, iPort, iGroup);
         }
 
         public static ushort DIO_ReadDIGroup(int iSlot, int iPort, int iGroup)
         {
-            return LANNOTRA.pac_i8172W_DIO_ReadDIGroup(iSlot, iPort, iGroup);
+            return NativeMethods.pac_i8172W_DIO_ReadDIGroup(iSlot, iPort, iGroup);
         }
         public static ushort DIO_ReadDIBit(int iSlot, int iPort, int iGroup, int iChannel)
         {
-            return LANNOTRA.pac_i8172W_DIO_ReadDIBit(iSlot, iPort, iGroup, iChannel);
+            return NativeMethods.pac_i8172W_DIO_ReadDIBit(iSlot, iPort, iGroup, iChannel);
         }
 
         /// <summary>
@@ -133,11 +133,11 @@ namespace pac8172WNet
         /// </summary>
         public static short ReadAIHex(int iSlot, int iPort, int iGroup, short bitMode, ref short chIndex, ref short aiHex)
         {
-            return LANNOTRA.pac_i8172W_ReadAIHex(iSlot, iPort, iGroup, bitMode, ref chIndex, ref aiHex);
+            return NativeMethods.pac_i8172W_ReadAIHex(iSlot, iPort, iGroup, bitMode, ref chIndex, ref aiHex);
         }
         public static void AIHexToFloat(short hexData, short typeCode, short bitMode, ref float fData)
         {
-            LANNOTRA.pac_i8172W_AIHexToFloat(hexData, typeCode, bitMode, ref fData);
+            NativeMethods.pac_i8172W_AIHexToFloat(hexData, typeCode, bitMode, ref fData);
         }
         /// <summary>
         /// The scaled reading comes back through aiFloat. The short return value is the driver's
@@ -145,11 +145,11 @@ namespace pac8172WNet
         /// </summary>
         public static short ReadAI_Ch(int iSlot, int iPort, int iGroup, short bitMode, short typeCode, short chIndex, ref float aiFloat)
         {
-            return LANNOTRA.pac_i8172W_ReadAI_Ch(iSlot, iPort, iGroup, bitMode, typeCode, chIndex, ref  aiFloat);
+            return NativeMethods.pac_i8172W_ReadAI_Ch(iSlot, iPort, iGroup, bitMode, typeCode, chIndex, ref  aiFloat);
         }
         public static short ReadAI_All(int iSlot, int iPort, int iGroup, short bitMode, short isSingleEnded, short[] typeCode, float[] aiFloat)
         {
-            return LANNOTRA.pac_i8172W_ReadAI_All(iSlot, iPort, iGroup, bitMode, isSingleEnded, typeCode, aiFloat);
+            return NativeMethods.pac_i8172W_ReadAI_All(iSlot, iPort, iGroup, bitMode, isSingleEnded, typeCode, aiFloat);
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace pac8172WNet
         /// </summary>
         public static short WriteAOHex(int iSlot, int iPort, int iGroup, short bitMode, short iChannel, short aoHexData, short ifDelay)
         {
-            return LANNOTRA.pac_i8172W_WriteAOHex(iSlot, iPort, iGroup, bitMode, iChannel, aoHexData, ifDelay);
+            return NativeMethods.pac_i8172W_WriteAOHex(iSlot, iPort, iGroup, bitMode, iChannel, aoHexData, ifDelay);
         }
         /// <summary>
         /// This forwards the float value and typeCode to the driver for scaling, rather than
@@ -165,7 +165,7 @@ namespace pac8172WNet
         /// </summary>
         public static short WriteAOFloat(int iSlot, int iPort, int iGroup, short bitMode, short iChannel, short typeCode, float aoFloat, short ifDelay)
         {
-            return LANNOTRA.pac_i8172W_WriteAOFloat(iSlot, iPort, iGroup, bitMode, iChannel, typeCode, aoFloat, ifDelay);
+            return NativeMethods.pac_i8172W_WriteAOFloat(iSlot, iPort, iGroup, bitMode, iChannel, typeCode, aoFloat, ifDelay);
         }
 
         private static String AscArr2Str(byte[] b)
