@@ -77,8 +77,7 @@ namespace pac8172WNet
         {
             // The slot is passed to the driver unchanged. The short result is the driver's status
             // code, returned as is without being checked here.
-            short x = NativeMethods.pac_i8172W_Init((int)slot);
-            return x;
+            return NativeMethods.pac_i8172W_Init(slot);
         }
 
         public static void WriteDOGroup(int iSlot, int iPort, int iGroup, ushort iData)
